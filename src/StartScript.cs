@@ -1,0 +1,45 @@
+using UnityEngine;
+using Boo.Lang;
+
+[System.Serializable]
+public class StartScript : MonoBehaviour
+{
+	public Texture2D button1;
+	public Texture2D button2;
+	[HideInInspector][System.NonSerialized]public static bool StartBool;
+
+	public void Start ()
+	{
+		guiTexture.texture = button1;
+	}
+
+	public void Update ()
+	{
+		Touch touch;
+		{
+			var touches = (Input.touches);
+			int touchCount = touches.Length;
+			for (int index=0; index<touchCount; ++index)
+			{
+				touch = touches[index];
+
+				// Only a Stationary touch presses, so a moving finger changes nothing. StartBool
+				// stays true until a touch ends on the button.
+				if ((guiTexture.HitTest(touch.position) && ((!((touch.phase == TouchPhase.Ended))) && ((touch.phase == TouchPhase.Stationary)))))
+				{
+					guiTexture.texture = button2;
+					StartBool = true;
+
+				}else
+				{
+					if ((guiTexture.HitTest(touch.position) && (touch.phase == TouchPhase.Ended)))
+					{
+						guiTexture.texture = button1;
+						StartBool = false;
+					}
+				}
+			}
+		}
+
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using Boo.Lang;
+
+[System.Serializable]
+public class sensorfrontup : MonoBehaviour
+{
+	/// <summary>
+	/// This is 1 while touching a collider. Leaving any overlapped collider resets it to 0.
+	/// </summary>
+	[HideInInspector][System.NonSerialized]public static int d;
+
+	public void Start ()
+	{
+		d = 0;
+	}
+
+	public void OnTriggerEnter (Collider other)
+	{
+		d = 1;
+	}
+
+	public void OnTriggerExit (Collider other)
+	{
+		d = 0;
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using Boo.Lang;
+
+[System.Serializable]
+public class sensorrear : MonoBehaviour
+{
+	/// <summary>
+	/// This is 1 while touching a collider. Leaving any overlapped collider resets it to 0.
+	/// </summary>
+	[HideInInspector][System.NonSerialized]public static int e;
+
+	public void OnTriggerEnter (Collider other)
+	{
+		e = 1;
+	}
+
+	public void OnTriggerExit (Collider other)
+	{
+		e = 0;
+	}
+}
