@@ -39,6 +39,8 @@ public class MoveAirplane : MonoBehaviour
 	public float verticalSmooth;
 	public float horizantalSmooth;
 	public Transform explosion;
+	Vector3 startPosition;
+	Quaternion startRotation;
 
 	/// <summary>
 	/// The tilt read here becomes the neutral pose, and later tilt is measured relative to it.
@@ -47,6 +49,8 @@ public class MoveAirplane : MonoBehaviour
 	{
 		ilkPozisyonX = Input.acceleration.x;
 		ilkPozisyonY = Input.acceleration.y;
+		startPosition = transform.position;
+		startRotation = transform.rotation;
 
 		audioSource = GetComponent(typeof(AudioSource)) as AudioSource;
 		directionScript = GetComponent(typeof(Direction)) as Direction;
@@ -179,6 +183,8 @@ public class MoveAirplane : MonoBehaviour
 		}
 
 		if (!((positiony<=1000))){Vector3 clampedPosition = transform.position; clampedPosition.y = 1000; transform.position = clampedPosition;}
+		// While the reset button is held, the plane stands where the scene placed it.
+		if (reset){transform.position = startPosition; transform.rotation = startRotation; speed = 0;}
 
 	}
 

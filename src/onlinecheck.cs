@@ -45,8 +45,8 @@ public class OnlineCheck : MonoBehaviour
 	{
 		timeCounter = (int)Mathf.Ceil(Time.time);
 		print(timeCounter);
-		// Ceil makes this true once Time.time passes 3.0.
-		if((timeCounter>3))
+		// Ceil makes this true once Time.time passes 3.0. A launch that is to quit keeps its message.
+		if((timeCounter>3) && (connection || isOnlineCounter<1))
 		{
 			optionObject.gameObject.SetActive(true);
 			Destroy(gameObject);

@@ -39,7 +39,7 @@ public class JobTests
 	void Prefs(string text) => File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), text);
 
 	[Fact]
-	public void LaunchCheck_FirstOfflineLaunchFlies()
+	public void LaunchCheck_FirstOfflineLaunchFlies_NextShowsMessageAndQuits()
 	{
 		var first = Run("1 wait\n3 wait\n");
 		Assert.Contains("text=\"Yükleniyor...\"", first[0]);
@@ -47,6 +47,11 @@ public class JobTests
 		Assert.Contains("t=3.03 destroyed Loading", first);
 		Assert.Contains("speed=0 ", first.Last());
 		Assert.Equal("isOnlineCounter=1", File.ReadAllText(Path.Combine(dir, "PlayerPrefs.txt")).Trim());
+
+		var second = Run("3.5 wait\n7 wait\n");
+		Assert.Contains("Internet bağlantınız yok çıkılıyor. \\nHarcanan Giriş: 1", second[0]);
+		Assert.DoesNotContain(second, l => l.Contains("speed="));
+		Assert.Equal("t=10.03 quit", second.Last());
 	}
 
 	[Fact]
@@ -140,6 +145,15 @@ public class JobTests
 		Assert.Contains("text=\"Reset Sensor\"", s[2]);
 		Assert.InRange(Vec(s[2], "rot")[1], 6, 9);
 		Assert.Equal(Vec(s[2], "rot")[1], Vec(s[3], "rot")[1]);
+	}
+
+	[Fact]
+	public void Reset_PutsPlaneBackWhileHeld()
+	{
+		var s = Status(TakeOff + "2 wait\n1 touch 740 420\n2 wait\n");
+		Assert.Contains("speed=0 pos=(0.00,1.00,0.00) rot=(0.00,0.00,0.00)", s[3]);
+		Assert.Contains("pressed=Reset ", s[3]);
+		Assert.Contains("speed=0 pos=(0.00,1.00,0.00)", s[4]);
 	}
 
 	[Fact]
