@@ -28,8 +28,10 @@ public class CameraSmoothFollow : MonoBehaviour {
 
 	void LateUpdate () {
 		// The target is looked up by the "Plane" tag every frame instead of being kept from the
-		// Inspector. If no object has that tag, this line throws.
-		target = GameObject.FindGameObjectWithTag("Plane").transform;
+		// Inspector. If no object has that tag (the plane has crashed), the camera stays where it is.
+		var plane = GameObject.FindGameObjectWithTag("Plane");
+		if (plane == null) return;
+		target = plane.transform;
 	
 		// Calculate the current rotation angles
 		var wantedRotationAngle = target.eulerAngles.y;

@@ -13,6 +13,8 @@ public class camsmoothfollow2 : MonoBehaviour
 
 	public void Update ()
 	{
+		// A destroyed target (the plane after a crash) reads as null; the camera then stays where it is.
+		if (target == null) return;
 		// The wanted point is height above and distance behind the target in its local space, so
 		// it turns with the target.
 		Vector3 wantedPosition = target.TransformPoint(0,height,-distance);

@@ -13,13 +13,14 @@ public class JobTests
 	const string Flight = "3.5 wait\n";
 	const string TakeOff = Flight + "4 touch 740 60\n";
 	readonly string dir = Directory.CreateTempSubdirectory().FullName;
+	string errors = "";
 
 	string[] Run(string input, int scene = 0)
 	{
 		var start = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "example.dll")}\" {scene}")
 		{ WorkingDirectory = dir, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
 		using var process = Process.Start(start)!;
-		process.ErrorDataReceived += (_, _) => { };
+		process.ErrorDataReceived += (_, e) => errors += e.Data;
 		process.BeginErrorReadLine();
 		process.StandardInput.Write(input);
 		process.StandardInput.Close();
@@ -173,6 +174,7 @@ public class JobTests
 		Assert.Contains(lines, l => Regex.IsMatch(l, @"created Explosion\(Clone\) at \(0.00,-?0.0\d,10\d.\d\d\)"));
 		Assert.Contains(lines, l => l.EndsWith("destroyed Plane"));
 		Assert.DoesNotContain("speed=", lines.Last());
+		Assert.DoesNotContain("Exception", errors);
 	}
 
 	[Fact]
