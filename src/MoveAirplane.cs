@@ -175,9 +175,9 @@ public class MoveAirplane : MonoBehaviour
 		// airborne.
 		if (!((speed>=595)))
 		{
-			if (((sensorfront.c==0)) && ((sensorrear.e==1)))transform.Rotate((Time.deltaTime*20),0,0);
-			if (((sensorfront.c==1)) && ((sensorrear.e==0)))transform.Rotate((Time.deltaTime*-20),0,0);
-			if (((sensorfrontup.d==1)))transform.Rotate((Time.deltaTime*-20),0,0);
+			if (((sensorfront.triggered==0)) && ((sensorrear.triggered==1)))transform.Rotate((Time.deltaTime*20),0,0);
+			if (((sensorfront.triggered==1)) && ((sensorrear.triggered==0)))transform.Rotate((Time.deltaTime*-20),0,0);
+			if (((sensorfrontup.triggered==1)))transform.Rotate((Time.deltaTime*-20),0,0);
 			if((groundtrigger.triggered == 0))transform.Translate(0,((pseudogravitation/10)*Time.deltaTime),0);
 
 		}
@@ -211,7 +211,7 @@ public class MoveAirplane : MonoBehaviour
 	{
 		// This explodes only when isFall is set and the plane is airborne or the upper front
 		// sensor is touching.
-		if((groundtrigger.triggered == 0) || (sensorfrontup.d==1))
+		if((groundtrigger.triggered == 0) || (sensorfrontup.triggered==1))
 			if (isFall)
 			{
 				Instantiate(explosion,transform.position,Quaternion.identity);

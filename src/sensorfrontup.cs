@@ -7,20 +7,20 @@ public class sensorfrontup : MonoBehaviour
 	/// <summary>
 	/// This is 1 while touching a collider. Leaving any overlapped collider resets it to 0.
 	/// </summary>
-	[HideInInspector][System.NonSerialized]public static int d;
+	[HideInInspector][System.NonSerialized]public static int triggered;
 
 	public void Start ()
 	{
-		d = 0;
+		triggered = 0;
 	}
 
 	public void OnTriggerEnter (Collider other)
 	{
-		d = 1;
+		triggered = 1;
 	}
 
 	public void OnTriggerExit (Collider other)
 	{
-		d = 0;
+		triggered = 0;
 	}
 }

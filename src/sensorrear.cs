@@ -7,15 +7,15 @@ public class sensorrear : MonoBehaviour
 	/// <summary>
 	/// This is 1 while touching a collider. Leaving any overlapped collider resets it to 0.
 	/// </summary>
-	[HideInInspector][System.NonSerialized]public static int e;
+	[HideInInspector][System.NonSerialized]public static int triggered;
 
 	public void OnTriggerEnter (Collider other)
 	{
-		e = 1;
+		triggered = 1;
 	}
 
 	public void OnTriggerExit (Collider other)
 	{
-		e = 0;
+		triggered = 0;
 	}
 }
