@@ -55,11 +55,8 @@ public class MoveAirplane : MonoBehaviour
 		audioSource = GetComponent(typeof(AudioSource)) as AudioSource;
 		directionScript = GetComponent(typeof(Direction)) as Direction;
 		axisScript = GetComponent(typeof(VerticalAxisScript)) as VerticalAxisScript;
-		GameObject upButton = null;
-		GameObject downButton = null;
-
-		upButton = GameObject.FindGameObjectWithTag("Up");
-		downButton = GameObject.FindGameObjectWithTag("Down");
+		GameObject upButton = GameObject.FindGameObjectWithTag("Up");
+		GameObject downButton = GameObject.FindGameObjectWithTag("Down");
 
 		// A missing key reads as 0, so the touch buttons are the default. Only 1 switches to tilt
 		// steering and hides the Up and Down buttons.
@@ -193,8 +190,7 @@ public class MoveAirplane : MonoBehaviour
 		if ((audioSource != null))
 		{
 			// Speed 800 gives pitch 1.25 and volume 1.0, and 700 gives pitch 1 and volume 0.875.
-			float tmp = Mathf.Clamp(1.0f + (speed - 750.0f) / 500.0f * 2.5f, 1.0f, 10.0f);
-			audioSource.pitch = tmp;
+			audioSource.pitch = Mathf.Clamp(1.0f + (speed - 750.0f) / 500.0f * 2.5f, 1.0f, 10.0f);
 			audioSource.volume = speed / 800.0f;
 
 			if (!((speed <= 100)))

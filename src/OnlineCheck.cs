@@ -17,7 +17,7 @@ public class OnlineCheck : MonoBehaviour
 	{
 		// The request runs synchronously, so Start waits for it.
 		connection = CheckForInternetConnection();
-		textGui = (GetComponent(typeof(GUIText)) as GUIText).guiText;
+		textGui = GetComponent(typeof(GUIText)) as GUIText;
 		textGui.text = "Yükleniyor...";
 		// The counter tracks offline launches. The first offline launch continues, a later one
 		// shows the message for 10 seconds and quits, and an online launch resets it to 0.
@@ -58,8 +58,8 @@ public class OnlineCheck : MonoBehaviour
 	/// </summary>
 	public bool CheckForInternetConnection ()
 	{
-		WebClient client =(WebClient) null;
-		System.IO.Stream stream =(System.IO.Stream) null;
+		WebClient client = null;
+		System.IO.Stream stream = null;
 		try
 		{
 			client=new WebClient();

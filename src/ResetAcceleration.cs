@@ -9,7 +9,7 @@ public class ResetAcceleration : MonoBehaviour
 	public void Start ()
 	{
 		// This needs an object tagged FPS that carries a GUIText.
-		textGUI = (GameObject.FindGameObjectWithTag("FPS").GetComponent(typeof(GUIText)) as GUIText).guiText;
+		textGUI = GameObject.FindGameObjectWithTag("FPS").GetComponent(typeof(GUIText)) as GUIText;
 	}
 
 	public void Update ()

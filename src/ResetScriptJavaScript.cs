@@ -8,10 +8,6 @@ public class ResetScriptJavaScript : MonoBehaviour
 	public Texture2D button1;
 	public Texture2D button2;
 
-	public ResetScriptJavaScript ()
-	{
-	}
-
 	public void Start ()
 	{
 		guiTexture.texture = button1;

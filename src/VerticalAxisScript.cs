@@ -20,8 +20,8 @@ public class VerticalAxisScript : MonoBehaviour
 		// This needs objects tagged Up and Down that carry a GUITexture, or it throws.
 		upTexture = GameObject.FindGameObjectWithTag("Up").GetComponent(typeof(GUITexture)) as GUITexture;
 		downTexture = GameObject.FindGameObjectWithTag("Down").GetComponent(typeof(GUITexture)) as GUITexture;
-		upTexture.guiTexture.texture = button1_1;
-		downTexture.guiTexture.texture = button1_2;
+		upTexture.texture = button1_1;
+		downTexture.texture = button1_2;
 	}
 
 	public void Update ()
@@ -34,31 +34,31 @@ public class VerticalAxisScript : MonoBehaviour
 			{
 				touch = touches[index];
 
-				if ((upTexture.guiTexture.HitTest(touch.position) && ((!((touch.phase == TouchPhase.Ended))) && ((touch.phase == TouchPhase.Stationary)))))
+				if ((upTexture.HitTest(touch.position) && ((!((touch.phase == TouchPhase.Ended))) && ((touch.phase == TouchPhase.Stationary)))))
 				{
-					upTexture.guiTexture.texture = button2_1;
+					upTexture.texture = button2_1;
 					Axis = 1;
 
 				}else
 				{
-					if ((upTexture.guiTexture.HitTest(touch.position) && (touch.phase == TouchPhase.Ended)))
+					if ((upTexture.HitTest(touch.position) && (touch.phase == TouchPhase.Ended)))
 					{
-						upTexture.guiTexture.texture = button1_1;
+						upTexture.texture = button1_1;
 						Axis = 0;
 					}
 				}
 				// The down check follows the up check, so if both are held the later matching
 				// touch decides. Ending either touch sets Axis to 0.
-				if ((downTexture.guiTexture.HitTest(touch.position) && ((!((touch.phase == TouchPhase.Ended))) && ((touch.phase == TouchPhase.Stationary)))))
+				if ((downTexture.HitTest(touch.position) && ((!((touch.phase == TouchPhase.Ended))) && ((touch.phase == TouchPhase.Stationary)))))
 				{
-					downTexture.guiTexture.texture = button2_2;
+					downTexture.texture = button2_2;
 					Axis = -1;
 
 				}else
 				{
-					if ((downTexture.guiTexture.HitTest(touch.position) && (touch.phase == TouchPhase.Ended)))
+					if ((downTexture.HitTest(touch.position) && (touch.phase == TouchPhase.Ended)))
 					{
-						downTexture.guiTexture.texture = button1_2;
+						downTexture.texture = button1_2;
 						Axis = 0;
 					}
 				}

@@ -69,7 +69,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public GUITexture guiTexture => gameObject.guiTexture;
-		public GUIText guiText => gameObject.guiText;
 		public Rigidbody rigidbody => gameObject.rigidbody;
 	}
 
