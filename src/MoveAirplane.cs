@@ -112,8 +112,8 @@ public class MoveAirplane : MonoBehaviour
 		positionz = transform.position.z;
 
 		// Pitch input acts only above speed 595. Positive input is scaled by 0.8 minus divesalto.
-		if (!(((verticalAxis>0))) && !((speed<=595))) transform.Rotate((verticalAxis*Time.deltaTime*80),0,0);
-		if (!(((verticalAxis<=0))) && !((speed<=595))) transform.Rotate(((0.8f-divesalto)*(verticalAxis*Time.deltaTime*80)),0,0);
+		if (!(verticalAxis>0) && !(speed<=595)) transform.Rotate((verticalAxis*Time.deltaTime*80),0,0);
+		if (!(verticalAxis<=0) && !(speed<=595)) transform.Rotate(((0.8f-divesalto)*(verticalAxis*Time.deltaTime*80)),0,0);
 		// On the ground, input yaws the plane in world space. In the air, yaw comes from bank
 		// through rightleftsoft and input rolls instead.
 		if(groundtrigger.triggered == 1) transform.Rotate(0,horizantalAxis*Time.deltaTime*30,0,Space.World);
@@ -121,24 +121,24 @@ public class MoveAirplane : MonoBehaviour
 		if(groundtrigger.triggered == 0) transform.Rotate(0,0,Time.deltaTime*100*(1-rightleftsoftabs-diveblocker)*horizantalAxis*-1);
 		// Roll maps to a yaw rate: rotationz 45 gives -0.99, and 330 gives 7.92-7.26=0.66. The
 		// result is clamped to [-1,1], and magnitudes under 0.01 become 0.
-		if (!(((horizantalAxis>0))) && !((rotationz<=0)) && !((rotationz>=90))) rightleftsoft = (rotationz*2.2f/100)*-1;
-		if (!(((horizantalAxis<0))) && !((rotationz<=270))) rightleftsoft = 7.92f-(rotationz*2.2f/100);
-		if (!((rightleftsoft<=1))) rightleftsoft=1;
-		if (!((rightleftsoft>=-1))) rightleftsoft=-1;
-		if (!((((rightleftsoft<=-0.01f))) || (((rightleftsoft>=0.01f))))) rightleftsoft=0;
+		if (!(horizantalAxis>0) && !(rotationz<=0) && !(rotationz>=90)) rightleftsoft = (rotationz*2.2f/100)*-1;
+		if (!(horizantalAxis<0) && !(rotationz<=270)) rightleftsoft = 7.92f-(rotationz*2.2f/100);
+		if (!(rightleftsoft<=1)) rightleftsoft=1;
+		if (!(rightleftsoft>=-1)) rightleftsoft=-1;
+		if (!(rightleftsoft<=-0.01f || rightleftsoft>=0.01f)) rightleftsoft=0;
 		rightleftsoftabs = Mathf.Abs(rightleftsoft);
 		// At rotationx 30, divesalto is 0.3 and diveblocker is 0.15, which reduces roll. At
 		// exactly 90, divesalto keeps its previous value.
 		if (rotationx<90) divesalto = rotationx/100.0f;
 		if (rotationx>90) divesalto = -0.2f;
 		if (rotationx<90) diveblocker = (rotationx)/200.0f; else diveblocker=0;
-		if (!((rotationz>=180)) && !((horizantalAxis<=0))) transform.Rotate(0,0,rightleftsoft*Time.deltaTime*80);
-		if (!((rotationz<=180)) && !((horizantalAxis>=0))) transform.Rotate(0,0,rightleftsoft*Time.deltaTime*80);
+		if (!(rotationz>=180) && !(horizantalAxis<=0)) transform.Rotate(0,0,rightleftsoft*Time.deltaTime*80);
+		if (!(rotationz<=180) && !(horizantalAxis>=0)) transform.Rotate(0,0,rightleftsoft*Time.deltaTime*80);
 		// With no input, roll and, in the air, pitch ease back toward level.
 		if (!horizantalBool)
 		{
-			if (!((rotationz>=135)))transform.Rotate(0,0,(rightleftsoftabs*Time.deltaTime*(-100/horizantalSmooth)));
-			if (!((rotationz<=225)))transform.Rotate(0,0,(rightleftsoftabs*Time.deltaTime*(100/horizantalSmooth)));
+			if (!(rotationz>=135))transform.Rotate(0,0,(rightleftsoftabs*Time.deltaTime*(-100/horizantalSmooth)));
+			if (!(rotationz<=225))transform.Rotate(0,0,(rightleftsoftabs*Time.deltaTime*(100/horizantalSmooth)));
 		}
 		if (!verticalBool
 		    && groundtrigger.triggered == 0)
@@ -170,16 +170,16 @@ public class MoveAirplane : MonoBehaviour
 		if((groundtrigger.triggered == 1) && !(uplift >= 0))uplift = 0;
 		// Below 595, the sensors tip the nose and pseudogravitation pulls the plane down while
 		// airborne.
-		if (!((speed>=595)))
+		if (!(speed>=595))
 		{
-			if (((sensorfront.triggered==0)) && ((sensorrear.triggered==1)))transform.Rotate((Time.deltaTime*20),0,0);
-			if (((sensorfront.triggered==1)) && ((sensorrear.triggered==0)))transform.Rotate((Time.deltaTime*-20),0,0);
-			if (((sensorfrontup.triggered==1)))transform.Rotate((Time.deltaTime*-20),0,0);
-			if((groundtrigger.triggered == 0))transform.Translate(0,((pseudogravitation/10)*Time.deltaTime),0);
+			if (sensorfront.triggered==0 && sensorrear.triggered==1)transform.Rotate((Time.deltaTime*20),0,0);
+			if (sensorfront.triggered==1 && sensorrear.triggered==0)transform.Rotate((Time.deltaTime*-20),0,0);
+			if (sensorfrontup.triggered==1)transform.Rotate((Time.deltaTime*-20),0,0);
+			if(groundtrigger.triggered == 0)transform.Translate(0,((pseudogravitation/10)*Time.deltaTime),0);
 
 		}
 
-		if (!((positiony<=1000))){Vector3 clampedPosition = transform.position; clampedPosition.y = 1000; transform.position = clampedPosition;}
+		if (!(positiony<=1000)){Vector3 clampedPosition = transform.position; clampedPosition.y = 1000; transform.position = clampedPosition;}
 		// While the reset button is held, the plane stands where the scene placed it.
 		if (reset){transform.position = startPosition; transform.rotation = startRotation; speed = 0;}
 
@@ -187,18 +187,18 @@ public class MoveAirplane : MonoBehaviour
 
 	public void LateUpdate ()
 	{
-		if ((audioSource != null))
+		if (audioSource != null)
 		{
 			// Speed 800 gives pitch 1.25 and volume 1.0, and 700 gives pitch 1 and volume 0.875.
 			audioSource.pitch = Mathf.Clamp(1.0f + (speed - 750.0f) / 500.0f * 2.5f, 1.0f, 10.0f);
 			audioSource.volume = speed / 800.0f;
 
-			if (!((speed <= 100)))
+			if (!(speed <= 100))
 			{
 				if (!audioSource.isPlaying) audioSource.Play();
 			}else
 			{
-				if (audioSource.isPlaying && !((speed >= 100))) audioSource.Stop();
+				if (audioSource.isPlaying && !(speed >= 100)) audioSource.Stop();
 			}
 		}
 	}

@@ -22,7 +22,7 @@ public class OnlineCheck : MonoBehaviour
 		// The counter tracks offline launches. The first offline launch continues, a later one
 		// shows the message for 10 seconds and quits, and an online launch resets it to 0.
 		isOnlineCounter = PlayerPrefs.GetInt("isOnlineCounter");
-		if((!(connection)))
+		if(!connection)
 		{
 			if(isOnlineCounter>=1)  
 			{

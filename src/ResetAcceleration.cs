@@ -24,7 +24,7 @@ public class ResetAcceleration : MonoBehaviour
 
 				// Only Began recalibrates, so holding the button samples the tilt once as the new
 				// neutral.
-				if ((guiTexture.HitTest(touch.position) && ((!((touch.phase == TouchPhase.Ended))) && ((touch.phase == TouchPhase.Began)))))
+				if (guiTexture.HitTest(touch.position) && touch.phase != TouchPhase.Ended && touch.phase == TouchPhase.Began)
 				{
 					MoveAirplane.ilkPozisyonX = Input.acceleration.x;
 					MoveAirplane.ilkPozisyonY = Input.acceleration.y;

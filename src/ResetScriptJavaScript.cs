@@ -25,7 +25,7 @@ public class ResetScriptJavaScript : MonoBehaviour
 
 				// Any non-Ended touch on the button sets reset, and an Ended touch on it clears
 				// reset. The first match stops the loop.
-				if ((guiTexture.HitTest(touch.position) && (!((touch.phase == TouchPhase.Ended)))))
+				if (guiTexture.HitTest(touch.position) && touch.phase != TouchPhase.Ended)
 				{
 					guiTexture.texture = button2;
 					MoveAirplane.reset = true;
@@ -33,7 +33,7 @@ public class ResetScriptJavaScript : MonoBehaviour
 
 				}else
 				{
-					if ((!((!(guiTexture.HitTest(touch.position)))) && (touch.phase == TouchPhase.Ended)))
+					if (guiTexture.HitTest(touch.position) && touch.phase == TouchPhase.Ended)
 					{
 						guiTexture.texture = button1;
 						MoveAirplane.reset = false;

@@ -25,14 +25,14 @@ public class StartScript : MonoBehaviour
 
 				// Only a Stationary touch presses, so a moving finger changes nothing. StartBool
 				// stays true until a touch ends on the button.
-				if ((guiTexture.HitTest(touch.position) && ((!((touch.phase == TouchPhase.Ended))) && ((touch.phase == TouchPhase.Stationary)))))
+				if (guiTexture.HitTest(touch.position) && touch.phase != TouchPhase.Ended && touch.phase == TouchPhase.Stationary)
 				{
 					guiTexture.texture = button2;
 					StartBool = true;
 
 				}else
 				{
-					if ((guiTexture.HitTest(touch.position) && (touch.phase == TouchPhase.Ended)))
+					if (guiTexture.HitTest(touch.position) && touch.phase == TouchPhase.Ended)
 					{
 						guiTexture.texture = button1;
 						StartBool = false;

@@ -34,14 +34,14 @@ public class VerticalAxisScript : MonoBehaviour
 			{
 				touch = touches[index];
 
-				if ((upTexture.HitTest(touch.position) && ((!((touch.phase == TouchPhase.Ended))) && ((touch.phase == TouchPhase.Stationary)))))
+				if (upTexture.HitTest(touch.position) && touch.phase != TouchPhase.Ended && touch.phase == TouchPhase.Stationary)
 				{
 					upTexture.texture = button2_1;
 					Axis = 1;
 
 				}else
 				{
-					if ((upTexture.HitTest(touch.position) && (touch.phase == TouchPhase.Ended)))
+					if (upTexture.HitTest(touch.position) && touch.phase == TouchPhase.Ended)
 					{
 						upTexture.texture = button1_1;
 						Axis = 0;
@@ -49,14 +49,14 @@ public class VerticalAxisScript : MonoBehaviour
 				}
 				// The down check follows the up check, so if both are held the later matching
 				// touch decides. Ending either touch sets Axis to 0.
-				if ((downTexture.HitTest(touch.position) && ((!((touch.phase == TouchPhase.Ended))) && ((touch.phase == TouchPhase.Stationary)))))
+				if (downTexture.HitTest(touch.position) && touch.phase != TouchPhase.Ended && touch.phase == TouchPhase.Stationary)
 				{
 					downTexture.texture = button2_2;
 					Axis = -1;
 
 				}else
 				{
-					if ((downTexture.HitTest(touch.position) && (touch.phase == TouchPhase.Ended)))
+					if (downTexture.HitTest(touch.position) && touch.phase == TouchPhase.Ended)
 					{
 						downTexture.texture = button1_2;
 						Axis = 0;

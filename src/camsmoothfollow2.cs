@@ -21,7 +21,7 @@ public class camsmoothfollow2 : MonoBehaviour
 		// At damping 5 and 60 fps, each frame moves about 8% of the gap.
 		transform.position = Vector3.Lerp(transform.position, wantedPosition, Time.deltaTime * damping);
 
-		if ((smoothRotation))
+		if (smoothRotation)
 		{
 			Quaternion wantedRotation = Quaternion.LookRotation((target.position - transform.position), target.up);
 			transform.rotation = Quaternion.Slerp(transform.rotation, wantedRotation, Time.deltaTime * rotationDamping);
