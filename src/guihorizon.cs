@@ -23,13 +23,13 @@ public class guihorizon : MonoBehaviour {
 		// Suanki Matrix'i kaydet
         Matrix4x4 m = GUI.matrix;
 		// Rotasyonun hangi cm'ye gore donecegini belirle
-        Vector2 a = new Vector2(42, 45);  
+        Vector2 pivot = new Vector2(42, 45);  
 		// Rotasyonu cm in icine al
-		GUIUtility.RotateAroundPivot(tilt, a);
+		GUIUtility.RotateAroundPivot(tilt, pivot);
 		// Uzerindeki grafigi pitch kadar yukari cek. horizonun uzaklasiyor/yaklasiyor olmasini bu saglar
-        Rect r2 = new Rect(0, pitch , 84, 512); 
+        Rect horizonRect = new Rect(0, pitch , 84, 512); 
 		// Rotasyonda bize yardimci olmasi icin matrix e ekle.
-        GUI.DrawTexture(r2, fgImage,ScaleMode.ScaleAndCrop); 
+        GUI.DrawTexture(horizonRect, fgImage,ScaleMode.ScaleAndCrop); 
 		// fgImage matrixle calistigindan diger kisimlarin etkilenmemesi icin tekrar kaydedilen matrixi matrixe ekle
 		GUI.matrix = m;
 		// Horizon groupunu kapa
