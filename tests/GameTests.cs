@@ -8,7 +8,7 @@ using Xunit;
 // Each test runs the example, as the README starts it, in a new working directory (a new install),
 // on input lines, and reads the lines it prints. Touch points: Start 740 60, Stop 740 160, Up 640 160,
 // Down 640 60, Reset 740 420, sensor reset 640 420, the wheel's left side 40 100, its right 160 100.
-public class JobTests
+public class GameTests
 {
 	const string Flight = "3.5 wait\n";
 	const string TakeOff = Flight + "4 touch 740 60\n";
